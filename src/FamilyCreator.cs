@@ -11,6 +11,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 using Microsoft.Win32;
+using View = Autodesk.Revit.DB.View;
 
 
 namespace TelbeNix
