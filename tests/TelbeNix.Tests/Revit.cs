@@ -96,7 +96,8 @@ namespace TelbeNix.Tests {
       }
       m_answered = top;
       if(m_answers.Count > 0) {
-        m_answers.Dequeue()(top);
+        // Answered after this tick: an answer that opens another dialog waits in it.
+        top.BeginInvoke(m_answers.Dequeue(), top);
       } else {
         m_unexpected.Add(top.Text);
         top.Close();
