@@ -12,6 +12,9 @@ namespace Autodesk.Revit.DB {
     private FamilyManager m_familyManager;
     private BindingMap m_parameterBindings = new BindingMap();
     private Settings m_settings = new Settings();
+    /// <summary>
+    /// The warnings that committed transactions left.
+    /// </summary>
     internal List<FailureMessage> m_warnings = new List<FailureMessage>();
     internal Transaction m_transaction;
 
@@ -83,12 +86,8 @@ namespace Autodesk.Revit.DB {
       return true;
     }
 
-    public void PostFailure(FailureMessage message) {
+    internal void postFailure(FailureMessage message) {
       m_transaction.m_failures.Add(message);
-    }
-
-    public IList<FailureMessage> GetWarnings() {
-      return m_warnings;
     }
 
     /// <summary>

@@ -96,8 +96,8 @@ namespace Autodesk.Revit.DB {
     }
   }
 
-  public class FailureMessage : FailureMessageAccessor {
-    public FailureMessage(FailureDefinitionId id) {
+  internal class FailureMessage : FailureMessageAccessor {
+    internal FailureMessage(FailureDefinitionId id) {
       m_id = id;
     }
   }
@@ -105,7 +105,7 @@ namespace Autodesk.Revit.DB {
   public class FailureDefinitionId {
     private Guid m_guid;
 
-    public FailureDefinitionId(Guid guid) {
+    internal FailureDefinitionId(Guid guid) {
       m_guid = guid;
     }
   }
