@@ -12,12 +12,12 @@ namespace TelbeNix.Tests {
       Host host = Revit.start();
       String message;
       String[] shown = null;
-      bool angleEnabledWithoutRotation = true;
+      bool axisOrAngleEnabledWithoutRotation = true;
       Result result = Revit.click(host, "Settings", out message, dialog => {
         shown = show(dialog);
         CheckBox rotation = Dialogs.control<CheckBox>(dialog, "cbEnableRotation");
         rotation.Checked = false;
-        angleEnabledWithoutRotation = Dialogs.control<TextBox>(dialog, "txtAngle").Enabled;
+        axisOrAngleEnabledWithoutRotation = Dialogs.control<TextBox>(dialog, "txtAngle").Enabled || Dialogs.control<ComboBox>(dialog, "puRotation").Enabled;
         rotation.Checked = true;
         Dialogs.control<ComboBox>(dialog, "puRotation").SelectedIndex = 0;
         Dialogs.control<TextBox>(dialog, "txtAngle").Text = "90";
@@ -28,7 +28,7 @@ namespace TelbeNix.Tests {
 
       Assert.Equal(Result.Succeeded, result);
       Assert.Equal(new[] { "Settings", "Import Rotation:", "True", "Y Axis", "270.0", "Specialty Equipment", "Specialty Equipment.rft", "Furniture, Specialty Equipment" }, shown);
-      Assert.False(angleEnabledWithoutRotation);
+      Assert.False(axisOrAngleEnabledWithoutRotation);
       AppSettings settings = PlugIn.Instance.AppSettings;
       Assert.True(settings.EnableRotation);
       Assert.Equal(AppSettings.RotationType.XAxis, settings.Rotation);
