@@ -97,8 +97,14 @@ namespace TelbeNix {
         }
         view = View3D.CreateIsometric(document, id3dViewTypeId);
 
-        // Eye at height 5 looking straight down, with +Y as up, which gives a top view.
-        ViewOrientation3D orientation = new ViewOrientation3D(new XYZ(0, 0, 5), new XYZ(0, 1, 0), new XYZ(0, 0, -1));
+        // The direction points from the model to the eye, 5 away; +Z projected onto the view
+        // plane is up, or +Y when looking along Z, so (0, 0, 1) gives a top view.
+        XYZ forward = direction.Normalize().Negate();
+        XYZ up = forward.CrossProduct(XYZ.BasisZ).CrossProduct(forward);
+        if(up.IsZeroLength()) {
+          up = XYZ.BasisY;
+        }
+        ViewOrientation3D orientation = new ViewOrientation3D(forward.Negate().Multiply(5), up.Normalize(), forward);
         (view as View3D).SetOrientation(orientation);
       } catch(System.Exception) {
         view = null;

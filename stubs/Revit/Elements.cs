@@ -179,6 +179,34 @@ namespace Autodesk.Revit.DB {
       get { return s_zero; }
     }
 
+    public static XYZ BasisY {
+      get { return new XYZ(0, 1, 0); }
+    }
+
+    public static XYZ BasisZ {
+      get { return new XYZ(0, 0, 1); }
+    }
+
+    public XYZ Multiply(double value) {
+      return new XYZ(m_x * value, m_y * value, m_z * value);
+    }
+
+    public XYZ Negate() {
+      return Multiply(-1);
+    }
+
+    public XYZ Normalize() {
+      return Multiply(1 / Math.Sqrt(m_x * m_x + m_y * m_y + m_z * m_z));
+    }
+
+    public XYZ CrossProduct(XYZ source) {
+      return new XYZ(m_y * source.m_z - m_z * source.m_y, m_z * source.m_x - m_x * source.m_z, m_x * source.m_y - m_y * source.m_x);
+    }
+
+    public bool IsZeroLength() {
+      return (m_x == 0) && (m_y == 0) && (m_z == 0);
+    }
+
     public override String ToString() {
       return String.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", m_x, m_y, m_z);
     }

@@ -163,6 +163,18 @@ namespace TelbeNix.Tests {
       Assert.Equal(new[] { other }, family.m_warnings);
     }
 
+    [Fact]
+    public void aCreated3DViewLooksAlongTheGivenDirection() {
+      Document family = Revit.start().m_application.NewFamilyDocument(Path.Combine(Revit.folder(), "Resources", "Specialty Equipment.rft"));
+      family.add(new ViewFamilyType { m_viewFamily = ViewFamily.ThreeDimensional }, "3D View");
+
+      ViewOrientation3D side = ((View3D)RevitUtils.create3DView(family, new XYZ(2, 0, 0))).m_orientation;
+      ViewOrientation3D top = ((View3D)RevitUtils.create3DView(family, new XYZ(0, 0, 1))).m_orientation;
+
+      Assert.Equal(new[] { "(5, 0, 0)", "(0, 0, 1)", "(-1, 0, 0)" }, new[] { side.m_eyePosition, side.m_upDirection, side.m_forwardDirection }.Select(xyz => xyz.ToString()));
+      Assert.Equal(new[] { "(0, 0, 5)", "(0, 1, 0)", "(0, 0, -1)" }, new[] { top.m_eyePosition, top.m_upDirection, top.m_forwardDirection }.Select(xyz => xyz.ToString()));
+    }
+
     private static Settings readSettings(String entries) {
       Remark.clearRemarks();
       return new Settings(writeSettings(entries));
