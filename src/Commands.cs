@@ -66,9 +66,11 @@ namespace TelbeNix
                     familyName = familyCreator.createFromXml(proDoc, out typeOnly);
                     spNormalTransaction.Commit();
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
                     spNormalTransaction.RollBack();
+                    message = e.Message;
+                    return Result.Failed;
                 }
             }
 

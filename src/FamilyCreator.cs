@@ -50,7 +50,7 @@ namespace TelbeNix
         /// <summary>
         /// Returns the browser path "Category/Family - Type" on success, or null on failure or
         /// cancel. canceled is true only when the user dismissed the name prompt. Every exception
-        /// is caught here and reported as a failed status.
+        /// is caught here and reported as a failed status with the exception as a remark.
         /// </summary>
         public string createFromXml(Document document, out bool canceled)
         {
@@ -98,6 +98,7 @@ namespace TelbeNix
             catch (Exception e)
             {
                 string message = e.ToString();
+                Remark.addRemark(RemarkLevel.Error, e.GetType().Name, message);
                 success = false;
             }
             finally
@@ -300,6 +301,12 @@ namespace TelbeNix
                 success = false;
             }
 
+            // A failed family document is not saved or loaded, so it is closed here.
+            if (!success)
+            {
+                m_familyDocument.Close(false);
+            }
+
             return success;
        }
 
@@ -499,6 +506,10 @@ namespace TelbeNix
                 m_categoryBrowserName = String.Format("{0}/{1} - {2}", category.Name, m_settings.FamilyName, m_settings.FamilyTypeName);
                 m_familyDocument.Close();
                 success = m_revitApp.ActiveUIDocument.Document.LoadFamily(familyFilename, out family);
+            }
+            else
+            {
+                m_familyDocument.Close(false);
             }
 
             return (success && (null != family));

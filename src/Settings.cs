@@ -206,6 +206,10 @@ namespace TelbeNix {
 
     private void readParameters(System.Xml.XmlReader reader) {
       String name = reader.Name;
+      // An empty element has no end tag to stop at.
+      if(reader.IsEmptyElement) {
+        return;
+      }
       while(reader.Read()) {
         String name2 = reader.Name;
         System.Xml.XmlNodeType type = reader.NodeType;
