@@ -64,8 +64,6 @@ namespace TelbeNix
 
         private void fillControls()
         {
-            Translations translations = PlugIn.Instance.Translations;
-
             /* Fill Values in Drop List */
             fillRotationDropList();
             fillFamilyCategoryDropList();

@@ -189,12 +189,10 @@ namespace TelbeNix {
     }
 
     private void readDrawing(System.Xml.XmlReader reader) {
-      String name = reader.Name;
       m_dwgFilename = getAttribute(reader, tokenFilename, "");
     }
 
     private void readFamily(System.Xml.XmlReader reader) {
-      String name = reader.Name;
       // The family name always gets a fixed prefix; with no name attribute only the prefix
       // remains.
       m_familyname = "Elteza " + getAttribute(reader, tokenName, "");
@@ -211,8 +209,6 @@ namespace TelbeNix {
         return;
       }
       while(reader.Read()) {
-        String name2 = reader.Name;
-        System.Xml.XmlNodeType type = reader.NodeType;
         // Stops at the end tag of the element it was called on, so nested content does not end the
         // list early.
         if(isEndElement(reader, name)) {
@@ -224,7 +220,6 @@ namespace TelbeNix {
     }
 
     private void readParameter(System.Xml.XmlReader reader) {
-      String name = reader.Name;
       String parameterName = getAttribute(reader, tokenName, "");
       String parameterType = getAttribute(reader, tokenType, "text");
       String parameterLabel = getAttribute(reader, tokenLabel, parameterName);
