@@ -570,9 +570,9 @@ namespace TelbeNix
             FilteredElementCollector collector = new FilteredElementCollector(m_familyDocument);
             IEnumerable<Autodesk.Revit.DB.Element> views =
                 from elem in collector.OfClass(typeof(View3D))
-                    let e = new { elem, viewElem = (elem as View3D) }
-                where (e.viewElem != null) && (!e.viewElem.IsTemplate)
-                select e.elem;
+                    let viewElem = elem as View3D
+                where (viewElem != null) && (!viewElem.IsTemplate)
+                select elem;
 
             viewElements = views.ToList<Element>();
             if (viewElements.Count == 0)
@@ -607,9 +607,9 @@ namespace TelbeNix
             FilteredElementCollector collector = new FilteredElementCollector(m_familyDocument);
             IEnumerable<Autodesk.Revit.DB.Element> views =
                 from elem in collector.OfClass(typeof(ViewPlan))
-                    let e = new { elem, viewElem = (elem as ViewPlan) }
-                where (e.viewElem != null) && (!e.viewElem.IsTemplate)
-                select e.elem;
+                    let viewElem = elem as ViewPlan
+                where (viewElem != null) && (!viewElem.IsTemplate)
+                select elem;
 
             viewElements = views.ToList<Element>();
             if (viewElements.Count == 0)
@@ -645,9 +645,9 @@ namespace TelbeNix
             FilteredElementCollector collector = new FilteredElementCollector(m_familyDocument);
             IEnumerable<Autodesk.Revit.DB.Element> views =
                 from elem in collector.OfClass(typeof(Autodesk.Revit.DB.View))
-                    let e = new { elem, viewElem = (elem as Autodesk.Revit.DB.View) }
-                where (e.viewElem != null) && (!e.viewElem.IsTemplate)
-                select e.elem;
+                    let viewElem = elem as Autodesk.Revit.DB.View
+                where (viewElem != null) && (!viewElem.IsTemplate)
+                select elem;
 
             viewElements = views.ToList<Element>();
             if (viewElements.Count == 0)
