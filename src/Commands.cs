@@ -46,7 +46,7 @@ namespace TelbeNix
 
             FamilyCreator familyCreator = null;
             string familyName = null;
-            bool typeOnly = false;
+            bool canceled = false;
 
             // Manual transaction mode on this command requires the family creation to run inside
             // an explicit transaction.
@@ -63,7 +63,7 @@ namespace TelbeNix
                     spNormalTransaction.SetFailureHandlingOptions(failOpt);
 
                     familyCreator = new FamilyCreator(revit.Application);
-                    familyName = familyCreator.createFromXml(proDoc, out typeOnly);
+                    familyName = familyCreator.createFromXml(proDoc, out canceled);
                     spNormalTransaction.Commit();
                 }
                 catch (Exception e)
@@ -74,19 +74,19 @@ namespace TelbeNix
                 }
             }
 
-            // When only a type was added, a null name is not an error because the family is
-            // already in the project.
-            if ( (!typeOnly) && (familyName == null) )
+            // When the user cancelled the name prompt, a null name is not an error because
+            // nothing was to be created.
+            if ( (!canceled) && (familyName == null) )
             {
                 message = translations.get("BLC.Family could not be created");
                 return Result.Failed;
             }
             
             /*
-             * If it is only a type, there is no need for placement
-             * since the family is already in the project
+             * If the user cancelled, there is no family
+             * to place
              */
-            if (!typeOnly)
+            if (!canceled)
             {
                 /* If it is a new library item, then we prompt the user to place their family */
                 try
